@@ -1,0 +1,37 @@
+using UnityEngine;
+
+/// <summary>
+/// Fires drummer particles from randomly chosen launchers; launchers needs at least four entries.
+/// </summary>
+public class particleEngine : MonoBehaviour
+{
+    public GameObject drummerParticle;
+    public GameObject[] launchers;
+    // Start is called before the first frame update
+    void Start()
+    {
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if(Input.GetKeyDown(KeyCode.P))
+        {
+            int i = Random.Range(0, 4);
+            Instantiate(drummerParticle, launchers[i].transform.position, launchers[i].transform.rotation);
+        }
+    }
+
+    void DrumMakeBeat()
+    {
+		// The int range excludes the maximum, giving 1 to 4 particles per drum beat.
+		int i = Random.Range(1, 5);
+		for(int j = 0; j < i; j++)
+        {
+            int k = Random.Range(0, 4);
+            Instantiate(drummerParticle, launchers[k].transform.position, launchers[k].transform.rotation);
+        }
+
+    }
+
+}

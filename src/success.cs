@@ -1,0 +1,42 @@
+using UnityEngine;
+
+/// <summary>
+/// Finish trigger that sets the game state to Win when the player enters.
+/// </summary>
+public class success : MonoBehaviour
+{
+    public GameObject playerRef;
+    public GameManager gameManager;
+    public AudioClip winClip;
+    // Start is called before the first frame update
+    void Start()
+    {
+        playerRef = GameObject.FindGameObjectWithTag("Player");
+        
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.gameObject.tag == "Player")
+        {
+            // Euler of (0,0,1) is a one-degree roll about z, not a facing along forward.
+            playerRef.transform.rotation = Quaternion.Euler((Vector3.forward));
+            gameManager.State = GameState.Win;
+
+
+        }
+
+    }
+
+    
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    
+
+
+}
