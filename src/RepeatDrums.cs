@@ -102,7 +102,7 @@ public class RepeatDrums : MonoBehaviour
                 for (int j = 0; j < stackHeight; j++)//determines height for lateral sticks
                 {
                     GameObject stackBall = Instantiate(go, gameObject.transform) as GameObject;
-                    stackBall.transform.position += (BallArray[i].transform.position + Vector3.up * j * .625f);
+                    stackBall.transform.position = (BallArray[i].transform.position + Vector3.up * j * .625f);
                 }
             }
             dir *= -1;
