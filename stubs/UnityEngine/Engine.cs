@@ -127,8 +127,8 @@ namespace UnityEngine
                     now.Add((bodies[i], other));
                     if (!touching.Contains((bodies[i], other)))
                     {
-                        Send(bodies[i], other);
-                        Send(other, bodies[i]);
+                        bodies[i].gameObject.Receive("OnTriggerEnter", other);
+                        other.gameObject.Receive("OnTriggerEnter", bodies[i]);
                     }
                 }
             }
@@ -141,14 +141,6 @@ namespace UnityEngine
             return Math.Abs(d.x) * 2 <= Math.Abs(s.x) + Math.Abs(t.x)
                 && Math.Abs(d.y) * 2 <= Math.Abs(s.y) + Math.Abs(t.y)
                 && Math.Abs(d.z) * 2 <= Math.Abs(s.z) + Math.Abs(t.z);
-        }
-
-        static void Send(Collider to, Collider other)
-        {
-            foreach (var behaviour in to.gameObject.components.OfType<MonoBehaviour>().ToList())
-            {
-                Call(behaviour, "OnTriggerEnter", other);
-            }
         }
     }
 

@@ -92,15 +92,21 @@ namespace UnityEngine
         /// <summary>(host) Calls the named method on every MonoBehaviour of this object.</summary>
         public void SendMessage(string methodName, object value)
         {
+            if (!Receive(methodName, value))
+            {
+                Debug.LogError($"SendMessage {methodName} has no receiver on {name}!");
+            }
+        }
+
+        /// <summary>Calls the named method on every MonoBehaviour that has it; false when none has.</summary>
+        internal bool Receive(string methodName, object value)
+        {
             bool received = false;
             foreach (var behaviour in components.OfType<MonoBehaviour>().ToList())
             {
                 received |= Engine.Call(behaviour, methodName, value);
             }
-            if (!received)
-            {
-                Debug.LogError($"SendMessage {methodName} has no receiver on {name}!");
-            }
+            return received;
         }
 
         public static GameObject FindGameObjectWithTag(string tag)
