@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Jammer;
 
@@ -120,7 +121,8 @@ public class MusicEngine : MonoBehaviour
         var beats = new SongBeats();
         beats.Load(name);
         int i = 0;
-        foreach (var beat in beats.Drums) //when calling invoke it is delayed by the time in seconds and then runs the function 
+        // A track whose chart is missing stays null and schedules nothing; the others still play.
+        foreach (var beat in beats.Drums ?? new List<BeatRecord>()) //when calling invoke it is delayed by the time in seconds and then runs the function 
         {
             // A damper of n keeps every nth beat: with 4, drum beats 0, 4 and 8 fire and the ones
             // between are dropped.
@@ -130,26 +132,29 @@ public class MusicEngine : MonoBehaviour
             i+=1;
         }
         int j = 0;
-        foreach (var beat in beats.Guitar) 
+        foreach (var beat in beats.Guitar ?? new List<BeatRecord>()) 
         {
            
             if (j % guitarDamper == 0) {
                 Invoke("Guitar", beat.Seconds);
             }
+            j+=1;
         }
         int k = 0;
-        foreach (var beat in beats.Bass) 
+        foreach (var beat in beats.Bass ?? new List<BeatRecord>()) 
         {
             if (k % bassDamper == 0) {
                 Invoke("Bass", beat.Seconds);
             }
+            k+=1;
         }
         int l = 0;
-        foreach (var beat in beats.Keyboard) 
+        foreach (var beat in beats.Keyboard ?? new List<BeatRecord>()) 
         {
             if (l % keytarDamper == 0) {
                 Invoke("Keytar", beat.Seconds);
             }
+            l+=1;
         }
     }
 

@@ -91,10 +91,11 @@ public class SecondaryCameraController : MonoBehaviour
 
     void lerpCamera()
     {
-        // Per-frame step: with fraction 0.1 a leg takes about 10 frames; if the location is not
-        // reached, the lerp restarts from previous.
+        // Per-frame step: with fraction 0.1 a leg takes about 10 frames. The step that passes 1
+        // lands on the location (Lerp clamps t); if it is still not reached, the lerp restarts
+        // from previous.
         percentage += fraction;
-        if(percentage < 1)
+        if(percentage < 1 + fraction)
         {
 			transform.position = Vector3.Lerp(previous.transform.position, target.transform.position, percentage);
         }

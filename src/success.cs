@@ -19,8 +19,7 @@ public class success : MonoBehaviour
     {
         if (other.gameObject.tag == "Player")
         {
-            // Euler of (0,0,1) is a one-degree roll about z, not a facing along forward.
-            playerRef.transform.rotation = Quaternion.Euler((Vector3.forward));
+            playerRef.transform.rotation = Quaternion.identity;
             gameManager.State = GameState.Win;
 
 

@@ -99,6 +99,7 @@ public class GameTests
         var log = Log(() => Song("nosuch"));
         Assert.Same(music.audclip4, music.aud.clip);
         Assert.Contains("songs/nosuch/drums", log);
+        Assert.DoesNotContain("Exception", log);
     }
 
     [Fact]
@@ -343,18 +344,28 @@ public class GameTests
         var locations = Named("CameraLocation");
         var musicians = new[] { "Bassist", "Drummer", "Keytarist", "Guitarist" }.Select(n => Named(n)[0]).ToList();
         var visited = new HashSet<GameObject>();
-        while (Time.time < 4.4f)
+        void Tour(float until)
         {
-            Engine.Frame(Scene.Step);
-            var at = tour.transform.position;
-            visited.UnionWith(locations.Where(l => Vector3.Distance(at, l.transform.position) < 0.3f));
-            var nearest = musicians.Select(m => m.transform.position - at).OrderBy(d => Vector3.Distance(d, new Vector3())).First();
-            Near(nearest * (1 / Vector3.Distance(nearest, new Vector3())), tour.transform.forward);
+            visited.Clear();
+            while (Time.time < until)
+            {
+                Engine.Frame(Scene.Step);
+                var at = tour.transform.position;
+                visited.UnionWith(locations.Where(l => Vector3.Distance(at, l.transform.position) < 0.3f));
+                var nearest = musicians.Select(m => m.transform.position - at).OrderBy(d => Vector3.Distance(d, new Vector3())).First();
+                Near(nearest * (1 / Vector3.Distance(nearest, new Vector3())), tour.transform.forward);
+            }
         }
+        Tour(4.4f);
         Assert.Equal(5, visited.Count);
         Assert.True(cam2.enabled && !cam1.enabled);
         Scene.Wait(0.2f);
         Assert.True(cam1.enabled && !cam2.enabled);
+
+        // Legs of about 7 units, longer than the 3 that 90% of the way leaves within reach.
+        locations.ForEach(l => l.transform.position = l.transform.position * 3);
+        Tour(Time.time + 1.2f);
+        Assert.Equal(5, visited.Count);
     }
 
     [Fact]
