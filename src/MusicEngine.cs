@@ -61,7 +61,6 @@ public class MusicEngine : MonoBehaviour
         keytarAnimator = GameObject.FindGameObjectWithTag("KeytarPlayer").GetComponent<Animator>();
         guitarAnimator = GameObject.FindGameObjectWithTag("GuitarPlayer").GetComponent<Animator>();
         dropThatBass = bassDropper.GetComponent<dropthatbass>();
-        keytar = new GameObject[4];
         keytar = GameObject.FindGameObjectsWithTag("Keytar");
         rd = drumMachine.GetComponent<RepeatDrums>();
         aud = gameObject.GetComponent<AudioSource>();

@@ -49,7 +49,7 @@ public class RepeatDrums : MonoBehaviour
 
         for (int i = 0; i < stackHeight; i++)
         {
-            GameObject ball = Instantiate(go, gameObject.transform) as GameObject;
+            GameObject ball = Instantiate(go, gameObject.transform);
             // Stacked balls sit 0.625 units apart vertically.
             ball.transform.position += (Vector3.up * i * .625f);
         }
@@ -72,7 +72,7 @@ public class RepeatDrums : MonoBehaviour
                 constPos += 1.125f;
             }
 
-            GameObject ball = Instantiate(go, gameObject.transform) as GameObject;
+            GameObject ball = Instantiate(go, gameObject.transform);
             BallArray.Add(ball); //adds to an array to determine where and if balls will spawn
             BallArray[i].transform.position += (Vector3.right * constPos * dir);
 
@@ -101,7 +101,7 @@ public class RepeatDrums : MonoBehaviour
 
                 for (int j = 0; j < stackHeight; j++)//determines height for lateral sticks
                 {
-                    GameObject stackBall = Instantiate(go, gameObject.transform) as GameObject;
+                    GameObject stackBall = Instantiate(go, gameObject.transform);
                     stackBall.transform.position = (BallArray[i].transform.position + Vector3.up * j * .625f);
                 }
             }

@@ -56,7 +56,7 @@ public class lightningtarget : MonoBehaviour
 			// Looked up again each frame because the tagged object may be replaced; none existing
 			// throws here.
 			bassRef = GameObject.FindGameObjectWithTag("BassShock");
-			targetShock.transform.position = new Vector3(bassRef.transform.position.x, bassRef.transform.position.y, bassRef.transform.position.z);
+			targetShock.transform.position = bassRef.transform.position;
 		}
 		else
 		{

@@ -19,7 +19,7 @@ public class movePrefab : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        gameObject.transform.position += Vector3.forward * 1.0f * speed;
+        gameObject.transform.position += Vector3.forward * speed;
     }
 
     void OnTriggerEnter(Collider other)
