@@ -22,7 +22,7 @@ public class RepeatDrums : MonoBehaviour
         var BallArray = new List<GameObject>();
         int[] drumsSkip = new int[8];
         int dir = -1;
-        float constPos = 0f;
+        float columnOffset = 0f;
         Instantiate(go, gameObject.transform);
 
         switch (difficulty)
@@ -69,12 +69,12 @@ public class RepeatDrums : MonoBehaviour
             // 22 and 23.
             if (dir == -1) //increase the width of the balls being instantiated every second pass, causes two balls to be instantiated on top of each other every second pass
             {
-                constPos += 1.125f;
+                columnOffset += 1.125f;
             }
 
             GameObject ball = Instantiate(go, gameObject.transform);
             BallArray.Add(ball); //adds to an array to determine where and if balls will spawn
-            BallArray[i].transform.position += (Vector3.right * constPos * dir);
+            BallArray[i].transform.position += (Vector3.right * columnOffset * dir);
 
             // A skipped column still keeps its base ball; only the stack above it is left out.
             if (i != drumsSkip[0] && i != drumsSkip[1] && i != drumsSkip[2] && i != drumsSkip[3] && i != drumsSkip[4] && i != drumsSkip[5] && i != drumsSkip[6] && i != drumsSkip[7])

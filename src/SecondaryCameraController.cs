@@ -20,7 +20,7 @@ public class SecondaryCameraController : MonoBehaviour
     /// <summary>
     /// Starts at 1 because Start sets the first leg from locations[0] to locations[1].
     /// </summary>
-    private int itr = 1;
+    private int locationIndex = 1;
 
     public Camera cam1;
     public Camera cam2;
@@ -57,21 +57,21 @@ public class SecondaryCameraController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        target = locations[itr];
+        target = locations[locationIndex];
 
         // Arrival within distance moves on to the next location, wrapping from the back of the
         // hall (4) to 0.
-        if (Vector3.Distance(gameObject.transform.position, locations[itr].transform.position) < distance)
+        if (Vector3.Distance(gameObject.transform.position, locations[locationIndex].transform.position) < distance)
         {
             previous = target;
             percentage = 0;
-            if(itr < 4)
+            if(locationIndex < 4)
             {
-                itr++;
+                locationIndex++;
             }
             else
             {
-                itr = 0;
+                locationIndex = 0;
             }
         } 
 		lerpCamera();

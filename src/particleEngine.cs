@@ -17,19 +17,19 @@ public class particleEngine : MonoBehaviour
     {
         if(Input.GetKeyDown(KeyCode.P))
         {
-            int i = Random.Range(0, 4);
-            Instantiate(drummerParticle, launchers[i].transform.position, launchers[i].transform.rotation);
+            int launcher = Random.Range(0, 4);
+            Instantiate(drummerParticle, launchers[launcher].transform.position, launchers[launcher].transform.rotation);
         }
     }
 
     void DrumMakeBeat()
     {
 		// The int range excludes the maximum, giving 1 to 4 particles per drum beat.
-		int i = Random.Range(1, 5);
-		for(int j = 0; j < i; j++)
+		int particleCount = Random.Range(1, 5);
+		for(int j = 0; j < particleCount; j++)
         {
-            int k = Random.Range(0, 4);
-            Instantiate(drummerParticle, launchers[k].transform.position, launchers[k].transform.rotation);
+            int launcher = Random.Range(0, 4);
+            Instantiate(drummerParticle, launchers[launcher].transform.position, launchers[launcher].transform.rotation);
         }
 
     }
